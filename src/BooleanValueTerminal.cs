@@ -1,0 +1,12 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Boolean signal storage.
+/// </summary>
+[Serializable]
+public class BooleanValueTerminal : ValueTerminal
+{
+	public bool val;
+	
+}

@@ -1,0 +1,14 @@
+using System;
+/// <summary>
+/// Placeholder behaviour with empty Start and Update. It is not a MobBehavior.
+/// </summary>
+[System.Serializable]
+public class DodgingMobBehaviour : UnityEngine.MonoBehaviour {
+	public virtual void Start() {
+
+	}
+
+	public virtual void Update() {
+
+	}
+}
