@@ -25,7 +25,7 @@ public class EndLevelAction : Action
 		((GameController)FindObjectOfType(typeof(GameController))).LevelCompleted();
 	}
 
-	public override void OnGUI()
+	public virtual void OnGUI()
 	{
 	}
 }

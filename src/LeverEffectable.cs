@@ -27,7 +27,7 @@ public class LeverEffectable : Effectable
 		originalSpin = transform.eulerAngles.y;
 	}
 	bool lastSpinPos = true;
-	public override void FixedUpdate () {
+	public virtual void FixedUpdate () {
 		// Pulls back toward zero, like a spring.
 		spinSpeed += turningForce*Mathf.Sign(spin);
 		// Friction shrinks speed toward zero without crossing it.
