@@ -9,7 +9,7 @@ public static class Program
 
 	static void Show(string step)
 	{
-		string screen = string.Join(" | ", GUI.drawn.Where(d => d.text != "" && d.rect.y + d.rect.height > 0 && d.rect.y < Screen.height).Select(d => d.kind + " \"" + d.text + "\""));
+		string screen = string.Join(" | ", GUI.drawn.Where(d => !string.IsNullOrEmpty(d.text) && d.rect.y + d.rect.height > 0 && d.rect.y < Screen.height).Select(d => d.kind + " \"" + d.text + "\""));
 		Console.WriteLine("== " + step);
 		Console.WriteLine("   scene " + Application.loadedLevel + ", focus " + control.focus + ", credits " + control.state.credits + ", music " + (control.music.clip ? control.music.clip.name : "none"));
 		Console.WriteLine("   screen: " + (screen == "" ? "(only images)" : screen));
