@@ -25,6 +25,7 @@ public class MusicPlayer : MonoBehaviour
 		if (source == null)
 		{
 			SetupSource();
+			clip = null;
 		}
 		// Switching is edge-triggered: a new song starts only when targetClip differs from the
 		// clip last played, so calling CrossFade with the current clip does nothing.
