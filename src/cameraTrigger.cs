@@ -46,7 +46,7 @@ public class cameraTrigger : UnityEngine.MonoBehaviour
         if (this.isAnimating) {
             // The weight rises as annim nears 1, so each step covers more of the remaining gap and
             // the last steps catch up.
-            float wFactor = 1 / (1 - this.annim);
+            float wFactor = 1 / UnityEngine.Mathf.Max (1 - this.annim, this.camSpeed);
             // For example, at annim 0.5 the weight is 2, so each step moves 10 percent of the
             // remaining distance.
             this.cam.transform.position = this.cam.transform.position + (this.camPositions[this.currentCam].position - this.cam.transform.position) * (wFactor * this.camSpeed);
