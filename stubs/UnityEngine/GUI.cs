@@ -38,7 +38,7 @@ namespace UnityEngine
 
 	public static class GUI
 	{
-		/// <summary>One thing drawn by the last repaint; rect is on screen (groups, scroll and the matrix's move applied).</summary>
+		/// <summary>One thing drawn by the last repaint; rect is its bounds on screen (groups, scroll and the matrix applied).</summary>
 		public class Drawn { public string kind, text; public Texture texture; public GUIStyle style; public Rect rect; }
 		public static List<Drawn> drawn = new List<Drawn>();
 
@@ -99,8 +99,13 @@ namespace UnityEngine
 				tooltip = content.tooltip;
 			if (Event.current.type == EventType.Repaint)
 			{
-				Vector3 p = matrix.MultiplyPoint(new Vector3(r.x + offset.x, r.y + offset.y, 0));
-				drawn.Add(new Drawn { kind = kind, text = content == null ? null : content.text, texture = texture, style = style, rect = new Rect(p.x, p.y, r.width, r.height) });
+				float x0 = float.MaxValue, y0 = float.MaxValue, x1 = float.MinValue, y1 = float.MinValue;
+				for (int k = 0; k < 4; k++)
+				{
+					Vector3 p = matrix.MultiplyPoint(new Vector3(r.x + offset.x + (k & 1) * r.width, r.y + offset.y + (k >> 1) * r.height, 0));
+					x0 = Mathf.Min(x0, p.x); y0 = Mathf.Min(y0, p.y); x1 = Mathf.Max(x1, p.x); y1 = Mathf.Max(y1, p.y);
+				}
+				drawn.Add(new Drawn { kind = kind, text = content == null ? null : content.text, texture = texture, style = style, rect = new Rect(x0, y0, x1 - x0, y1 - y0) });
 			}
 			return hover;
 		}
