@@ -14,7 +14,7 @@ namespace UnityEngine
 	public class ConfigurableJoint : Component
 	{
 		Rigidbody body, held;
-		Vector3 offset;
+		Vector3 offset, last, given;
 		Quaternion turn;
 		public ConfigurableJointMotion xMotion, yMotion, zMotion, angularXMotion, angularYMotion, angularZMotion;
 		public JointProjectionMode projectionMode;
@@ -24,6 +24,7 @@ namespace UnityEngine
 		/// <summary>Setting it records the body's offset and turn from this one, which the joint then keeps.</summary>
 		public Rigidbody connectedBody { get { return body; } set { body = value; held = null; Hold(); } }
 
+		/// <summary>Places the held body with the velocity of that move; what else pushed it (forces, hits) pushes and turns this body, as one with it.</summary>
 		internal void Hold()
 		{
 			if (!body) return;
@@ -33,15 +34,24 @@ namespace UnityEngine
 				held = body;
 				offset = transform.InverseTransformPoint(t.position);
 				turn = Quaternion.Inverse(transform.rotation) * t.rotation;
+				last = t.position;
+				given = body.velocity;
 			}
 			Rigidbody own = rigidbody;
+			bool locked = xMotion == ConfigurableJointMotion.Locked || yMotion == ConfigurableJointMotion.Locked || zMotion == ConfigurableJointMotion.Locked;
+			if (locked && own)
+			{
+				Vector3 push = (body.velocity - given) * body.mass, arm = t.position - own.centerOfMass;
+				own.AddForce(push, ForceMode.Impulse);
+				own.AddTorque(Vector3.Cross(arm, push) / (1 + body.mass * arm.sqrMagnitude), ForceMode.Impulse);
+			}
 			Vector3 p = transform.InverseTransformPoint(t.position);
 			if (xMotion == ConfigurableJointMotion.Locked) p.x = offset.x;
 			if (yMotion == ConfigurableJointMotion.Locked) p.y = offset.y;
 			if (zMotion == ConfigurableJointMotion.Locked) p.z = offset.z;
 			t.position = transform.TransformPoint(p);
-			if (xMotion == ConfigurableJointMotion.Locked || yMotion == ConfigurableJointMotion.Locked || zMotion == ConfigurableJointMotion.Locked)
-				body.velocity = own ? own.GetPointVelocity(t.position) : Vector3.zero;
+			if (locked) body.velocity = given = (t.position - last) / Time.fixedDeltaTime;
+			last = t.position;
 			if (angularXMotion == ConfigurableJointMotion.Locked && angularYMotion == ConfigurableJointMotion.Locked && angularZMotion == ConfigurableJointMotion.Locked)
 			{
 				t.rotation = transform.rotation * turn;
