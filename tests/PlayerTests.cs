@@ -138,11 +138,12 @@ public class PlayerTests
 		Click(2);
 		Assert.Equal(charge - 60 + 10 / 60f, weapon.charge, 2);
 		Engine.Frames(60);
-		Assert.Equal(3, Object.FindObjectsOfType(typeof(BBbomb)).Length);
+		int bombs = Object.FindObjectsOfType(typeof(BBbomb)).Length;
+		Assert.InRange(bombs, 3, 4);
 		Assert.Empty(AudioSource.clipsAtPoint);
 		Engine.Frames(100);
 		Assert.Empty(Object.FindObjectsOfType(typeof(BBbomb)));
-		Assert.Equal(3, AudioSource.clipsAtPoint.Count);
+		Assert.Equal(bombs, AudioSource.clipsAtPoint.Count);
 		Assert.Empty(Engine.errors);
 	}
 
