@@ -139,7 +139,7 @@ public static class Scenes
 		return info;
 	}
 
-	static void BuildLevel()
+	public static void BuildLevel()
 	{
 		BuildCamera();
 		GameObject ground = new GameObject("Ground");

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -9,16 +8,10 @@ public class AiTests
 {
 	static Transform player;
 
-	/// <summary>Level 0 reached as Play.Level reaches it, with <paramref name="extra"/> built into the level's scene.</summary>
+	/// <summary>Level 0 reached by playing it, with <paramref name="extra"/> built into the level's scene.</summary>
 	static void Level(System.Action extra)
 	{
-		GameController control = Scenes.Start();
-		MethodInfo level = typeof(Scenes).GetMethod("BuildLevel", BindingFlags.NonPublic | BindingFlags.Static);
-		Engine.AddScene(Scenes.Level, () => { level.Invoke(null, null); player = ((Component)Object.FindObjectOfType(typeof(CharacterScript))).transform; extra(); });
-		Engine.Frame();
-		control.PlayLevel(0);
-		control.FinishedStory();
-		Engine.Frames(3);
+		Play.Level(() => { player = ((Component)Object.FindObjectOfType(typeof(CharacterScript))).transform; extra(); });
 	}
 
 	static GameObject Thing(string name, float x, float z, int layer = 0)
