@@ -101,11 +101,13 @@ namespace UnityEngine
 
 		static void Load(int level)
 		{
+			System.Action build;
+			if (!builders.TryGetValue(level, out build)) { Log(new ArgumentException("Level " + level + " couldn't be loaded: it is not in the build")); return; }
 			foreach (GameObject go in scene.ToArray())
 				if (go && go.transform.parent == null && !go.keep) DestroyNow(go);
 			Time.levelLoadTime = Time.time;
 			building++;
-			try { builders[level](); }
+			try { build(); }
 			catch (Exception e) { Log(e); }
 			finally { building--; }
 			Application.loadedLevel = level;
