@@ -15,7 +15,7 @@ namespace UnityEngine
 		internal static int building;
 		static List<Component> pendingWake = new List<Component>();
 		static Dictionary<int, System.Action> builders = new Dictionary<int, System.Action>();
-		static Dictionary<string, MethodInfo[]> methods = new Dictionary<string, MethodInfo[]>();
+		static Dictionary<(Type, string), MethodInfo[]> methods = new Dictionary<(Type, string), MethodInfo[]>();
 		static int pendingLevel = -1;
 		static float fixedTime;
 		/// <summary>Exceptions the scripts threw; Unity logs them and goes on.</summary>
@@ -187,7 +187,7 @@ namespace UnityEngine
 		internal static void Call(Component c, string message, object arg)
 		{
 			if (!(c is MonoBehaviour)) return;
-			string key = c.GetType().FullName + "." + message;
+			(Type, string) key = (c.GetType(), message);
 			MethodInfo[] found;
 			if (!methods.TryGetValue(key, out found))
 			{
