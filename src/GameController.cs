@@ -226,6 +226,7 @@ public class GameController : MonoBehaviour
 	public virtual void PlayLevel (int index)
 	{
 		this.currentLevel=index;
+		this.levelCompleted=false;
 		
 		// Menu focus covers the optional story screen; FinishedStory switches back to Game.
 		this.focus=GameFocus.Menu;

@@ -29,6 +29,7 @@ public class LevelFlowTests
 	public void EndTriggerCompletesLevelZeroThenALaterLevelReturnsToMenu()
 	{
 		GameController control = Play.Level();
+		control.levels.levels[1].beforeStory = 0;
 		Transform player = control.mainCharacter.transform;
 		Engine.Build(() =>
 		{
@@ -48,7 +49,12 @@ public class LevelFlowTests
 		Engine.Frames(2, 0.1f);
 		Assert.Equal(1, control.currentLevel);
 		Assert.True(control.state.levelsUnlocked[1]);
+		Wait();
+		Assert.Equal(1, control.currentLevel);
+		Assert.Equal(MenuScreen.Story, control.menu.screen);
+		control.FinishedStory();
 		Engine.Frames(3);
+		Assert.Equal(Scenes.Level, Application.loadedLevel);
 		Assert.Equal(GameFocus.Game, control.focus);
 		Assert.Same(control.levels.levels[1].startingMusic, Camera.main.audio.clip);
 
