@@ -426,7 +426,7 @@ public class LevelLogicTests
 		Scenes.Start();
 		UnityEngine.Random.seed = 1;
 		Light lamp = null;
-		RotationCorrection crate = null;
+		RotationCorrection crate = null, upsideDown = null;
 		Rigidbody blade = null;
 		Effectable victim = null;
 		LevelBarrier barrier = null;
@@ -436,6 +436,8 @@ public class LevelLogicTests
 		{
 			lamp = Add<Light>(Make<g>("Lamp").gameObject);
 			crate = Make<RotationCorrection>("Crate");
+			upsideDown = Make<RotationCorrection>("Upside-down crate");
+			upsideDown.transform.rotation = Quaternion.Euler(180, 0, 0);
 			blade = Make<Rigidbody>("Blade");
 			blade.useGravity = false;
 			blade.velocity = new Vector3(0, 5, 0);
@@ -454,7 +456,8 @@ public class LevelLogicTests
 			marks = Make<LevelLandmarks>();
 			marks.landmarks = new[] { new LevelLandmark { name = "exit", obj = exit = new GameObject("Exit") } };
 		});
-		Engine.Frame();
+		Engine.Frames(2);
+		Assert.True(Near(Vector3.up, crate.transform.up) && Near(Vector3.down, upsideDown.transform.up));
 		crate.transform.rotation = Quaternion.Euler(0, 0, 60);
 		int flickers = 0;
 		for (bool was = lamp.enabled; Time.time < 1; was = lamp.enabled)

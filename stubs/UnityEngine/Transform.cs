@@ -59,7 +59,12 @@ namespace UnityEngine
 		public Vector3 up
 		{
 			get { return rotation * Vector3.up; }
-			set { rotation = Quaternion.AngleAxis(Vector3.Angle(Vector3.up, value), Vector3.Cross(Vector3.up, value)); }
+			// The shortest turn from world up to value; straight down turns half about x.
+			set
+			{
+				Vector3 axis = Vector3.Cross(Vector3.up, value);
+				rotation = Quaternion.AngleAxis(Vector3.Angle(Vector3.up, value), axis.sqrMagnitude > 1e-12f ? axis : Vector3.right);
+			}
 		}
 
 		public Vector3 right { get { return rotation * Vector3.right; } }
