@@ -485,6 +485,9 @@ public class LevelLogicTests
 		AdderDoodad adder = null;
 		FloatValueTerminal input = null;
 		AiNode node = null, next = null;
+		Trigger trigger = null;
+		Action action = null;
+		LevelBarrier barrier = null;
 		Engine.Build(() =>
 		{
 			input = Make<FloatValueTerminal>();
@@ -492,10 +495,15 @@ public class LevelLogicTests
 			adder = Make<AdderDoodad>();
 			adder.inputA = F(input);
 			adder.output = F(Make<FloatValueTerminal>());
-			Trigger trigger = Make<Trigger>();
+			trigger = Make<Trigger>();
 			trigger.transform.localScale = new Vector3(2, 2, 2);
 			trigger.forwardExitOutput = B(Make<BooleanValueTerminal>());
-			Make<Action>();
+			action = Make<Action>();
+			action.transform.position = new Vector3(4, 0, 0);
+			trigger.forwardExitActions = new[] { action };
+			barrier = Make<LevelBarrier>();
+			barrier.barrierNormal = new Vector3(0, 0, 3);
+			Make<Camera>().transform.position = new Vector3(0, 0, -10);
 			next = Make<AiNode>();
 			next.transform.position = new Vector3(0, 0, -10);
 			node = Make<AiNode>();
@@ -514,6 +522,11 @@ public class LevelLogicTests
 		Assert.Contains(Gizmos.lines, l => Near(l.from, adder.transform.position) && Near(l.to, input.transform.position) && l.color.r == 1);
 		Assert.Contains(Gizmos.lines, l => Near(l.from, node.points[0].transform.position) && Near(l.to, next.transform.position));
 		Assert.Equal(2 + 9 + 6, Gizmos.lines.Count);
+		Engine.DrawGizmos(trigger.gameObject);
+		Assert.Equal(2 + 9 + 6 + 1, Gizmos.lines.Count);
+		Assert.Contains(Gizmos.lines, l => Near(l.from, Vector3.forward) && Near(l.to, action.transform.position));
+		Engine.DrawGizmos(barrier.gameObject);
+		Assert.Contains(Gizmos.lines, l => Near(l.from, Vector3.zero) && Near(l.to, new Vector3(0, 0, 5)));
 		Assert.Empty(Engine.errors);
 	}
 }

@@ -89,12 +89,14 @@ namespace UnityEngine
 			Time.frameCount++;
 		}
 
-		/// <summary>The editor's scene view: clears the recorded gizmos and calls every script's OnDrawGizmos.</summary>
-		public static void DrawGizmos()
+		/// <summary>The editor's scene view: clears the recorded gizmos, calls every script's OnDrawGizmos,
+		/// then OnDrawGizmosSelected of the selected object's scripts.</summary>
+		public static void DrawGizmos(GameObject selected = null)
 		{
 			Gizmos.lines.Clear();
 			Gizmos.icons.Clear();
 			Broadcast("OnDrawGizmos", null, false);
+			if (selected) selected.Send("OnDrawGizmosSelected", null);
 		}
 
 		internal static void LoadLevel(int level) { pendingLevel = level; }
