@@ -347,12 +347,7 @@ public class AiTests
 			GameObject piece = Box(new GameObject("Piece"));
 			piece.transform.parent = rubble.transform;
 			piece.transform.localPosition = new Vector3(0, 0, 1.5f);
-			foreach (GameObject part in new[] { rubble, piece })
-			{
-				Rigidbody body = Add<Rigidbody>(part);
-				body.mass = 1000;
-				body.useGravity = false;
-			}
+			foreach (GameObject part in new[] { rubble, piece }) Add<Rigidbody>(part);
 			DestructableTerrain rock = Add<DestructableTerrain>(Box(Thing("Rock", 20, -17)));
 			rock.corpse = Add<DestroyedTerrain>(rubble);
 			terrain = Get<Effectable>(rock);
@@ -374,7 +369,7 @@ public class AiTests
 		Assert.True(Get<ParticleSystem>(pipes).enableEmission);
 		Assert.Equal(new[] { bang }, AudioSource.clipsAtPoint);
 		DestroyedTerrain corpse = (DestroyedTerrain)Object.FindObjectOfType(typeof(DestroyedTerrain));
-		Near(new Vector3(20, 2.5f, -17), corpse.transform.position);
+		Assert.InRange(Vector3.Distance(new Vector3(20, 2.5f, -17), corpse.transform.position), 0, 1);
 		Rigidbody chunk = (Rigidbody)corpse.GetComponentsInChildren(typeof(Rigidbody))[1];
 		Assert.NotEqual(Vector3.zero, chunk.velocity);
 		Assert.NotNull(Get<Debris>(chunk));
@@ -382,9 +377,13 @@ public class AiTests
 		Assert.False(pipes);
 		Assert.Equal(new[] { bang, bang }, AudioSource.clipsAtPoint);
 		Assert.Contains(Object.FindObjectsOfType(typeof(Transform)), t => t.name == "Dead pipes(Clone)");
-		Engine.Frames(240);
+		Engine.Frames(120);
+		Assert.Equal(0.5f, chunk.transform.position.y, 3);
+		Assert.Equal(Vector3.zero, chunk.velocity);
+		Assert.False(chunk.isKinematic);
+		Engine.Frames(300);
 		Assert.True(chunk.isKinematic && chunk.collider.isTrigger);
-		Assert.True(chunk.transform.position.y < 2);
+		Assert.True(chunk.transform.position.y < 0.4f);
 		Engine.Frames(400);
 		Assert.False(corpse);
 		Assert.Empty(Engine.errors);

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Physics, RaycastHit, Collision and ForceMode: plain integration, queries and contact messages.
+// Stand-in for UnityEngine.Physics, RaycastHit, Collision and ForceMode: plain integration, contact, queries and contact messages.
 using System.Collections.Generic;
 using N = System.Numerics;
 
@@ -24,6 +24,8 @@ namespace UnityEngine
 	public static class Physics
 	{
 		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
+		/// <summary>How much sliding speed a contact takes for each unit of speed it stops.</summary>
+		const float friction = 0.6f;
 		static Dictionary<(Collider, Collider), bool> touching = new Dictionary<(Collider, Collider), bool>();
 
 		internal static void ResetState()
@@ -58,9 +60,29 @@ namespace UnityEngine
 						Send(a, "OnCollisionEnter", new Collision { impactForceSum = (Speed(ra) - Speed(rb)) * (rb ? rb.mass : ra.mass) });
 						Send(b, "OnCollisionEnter", new Collision { impactForceSum = (Speed(rb) - Speed(ra)) * (ra ? ra.mass : rb.mass) });
 					}
+					if (!trigger) Contact(a, b, gap);
 				}
 			foreach (var p in old)
 				if (p.Value && p.Key.Item1 && p.Key.Item2) Tell(p.Key.Item1, p.Key.Item2, "OnTriggerExit");
+		}
+
+		/// <summary>Where one of two overlapping solids moves and the other is static or kinematic, pushes the moving
+		/// one out along the axis of least overlap, takes its velocity into the surface and slows its sliding by friction.</summary>
+		static void Contact(Collider a, Collider b, N.Vector3 gap)
+		{
+			Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
+			bool moves = ra && !ra.isKinematic;
+			if (moves == (rb && !rb.isKinematic)) return;
+			Rigidbody body = moves ? ra : rb;
+			int axis = gap.X >= gap.Y && gap.X >= gap.Z ? 0 : gap.Y >= gap.Z ? 1 : 2;
+			N.Vector3 normal = N.Vector3.Zero;
+			normal[axis] = (moves ? a : b).bounds.center.N[axis] >= (moves ? b : a).bounds.center.N[axis] ? 1 : -1;
+			body.transform.position -= Vector3.From(normal * gap[axis]);
+			float into = N.Vector3.Dot(body.velocity.N, normal);
+			if (into >= 0) return;
+			Vector3 slide = body.velocity - Vector3.From(normal * into);
+			float speed = slide.magnitude, lost = friction * -into;
+			body.velocity = speed > lost ? slide * (1 - lost / speed) : Vector3.zero;
 		}
 
 		static Vector3 Speed(Rigidbody r) { return r ? r.velocity : Vector3.zero; }
