@@ -60,7 +60,7 @@ namespace UnityEngine
 						Send(a, "OnCollisionEnter", new Collision { impactForceSum = (Speed(ra) - Speed(rb)) * (rb ? rb.mass : ra.mass) });
 						Send(b, "OnCollisionEnter", new Collision { impactForceSum = (Speed(rb) - Speed(ra)) * (ra ? ra.mass : rb.mass) });
 					}
-					if (!trigger) Contact(a, b, gap);
+					if (!a.isTrigger && !b.isTrigger) Contact(a, b, gap);
 				}
 			foreach (var p in old)
 				if (p.Value && p.Key.Item1 && p.Key.Item2) Tell(p.Key.Item1, p.Key.Item2, "OnTriggerExit");
