@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Physics, RaycastHit, Collision and ForceMode: plain integration, contact, queries and contact messages.
+// Stand-in for UnityEngine.Physics, RaycastHit, Collision and ForceMode: plain integration and contact, queries, and contact messages.
 using System.Collections.Generic;
 using N = System.Numerics;
 
