@@ -60,23 +60,23 @@ namespace UnityEngine
 						Send(a, "OnCollisionEnter", new Collision { impactForceSum = (Speed(ra) - Speed(rb)) * (rb ? rb.mass : ra.mass) });
 						Send(b, "OnCollisionEnter", new Collision { impactForceSum = (Speed(rb) - Speed(ra)) * (ra ? ra.mass : rb.mass) });
 					}
-					if (!a.isTrigger && !b.isTrigger) Contact(a, b, gap);
+					if (!a.isTrigger && !b.isTrigger) Contact(ra, rb, ba.center.N - bb.center.N, gap);
 				}
 			foreach (var p in old)
 				if (p.Value && p.Key.Item1 && p.Key.Item2) Tell(p.Key.Item1, p.Key.Item2, "OnTriggerExit");
 		}
 
 		/// <summary>Where one of two overlapping solids moves and the other is static or kinematic, pushes the moving
-		/// one out along the axis of least overlap, takes its velocity into the surface and slows its sliding by friction.</summary>
-		static void Contact(Collider a, Collider b, N.Vector3 gap)
+		/// one out along the axis of least overlap, takes its velocity into the surface and slows its sliding by friction;
+		/// <paramref name="apart"/> runs from b's centre to a's, <paramref name="gap"/> is negative on every axis.</summary>
+		static void Contact(Rigidbody ra, Rigidbody rb, N.Vector3 apart, N.Vector3 gap)
 		{
-			Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
 			bool moves = ra && !ra.isKinematic;
 			if (moves == (rb && !rb.isKinematic)) return;
 			Rigidbody body = moves ? ra : rb;
 			int axis = gap.X >= gap.Y && gap.X >= gap.Z ? 0 : gap.Y >= gap.Z ? 1 : 2;
 			N.Vector3 normal = N.Vector3.Zero;
-			normal[axis] = (moves ? a : b).bounds.center.N[axis] >= (moves ? b : a).bounds.center.N[axis] ? 1 : -1;
+			normal[axis] = (moves ? apart[axis] : -apart[axis]) >= 0 ? 1 : -1;
 			body.transform.position -= Vector3.From(normal * gap[axis]);
 			float into = N.Vector3.Dot(body.velocity.N, normal);
 			if (into >= 0) return;
