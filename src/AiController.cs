@@ -70,13 +70,16 @@ public class AiController : MonoBehaviour {
             // that ParentWisePath walks back through.
             frontier.Remove(current);
             output.Add(current);
+            if (current == goal) {
+                return ParentWisePath(output, current, start);
+            }
             for (int i = 0; i < current.nodes.Length; i++) {
                 AiNode node = current.nodes[i];
                 if (node != null && !IsNodeInArray(node, output)) {
                     float g = Vector3.Distance(current.transform.position, node.transform.position);
-                    // gVal is overwritten each time a node is reached, even by a longer route, so
-                    // it holds the cost through the most recent parent, not the smallest cost.
-                    node.gVal = current.gVal + g;
+                    // A node already in the frontier keeps its gVal unless this route is shorter.
+                    if (!IsNodeInArray(node, frontier) || current.gVal + g < node.gVal)
+                        node.gVal = current.gVal + g;
                     Debug.DrawLine(node.transform.position, (node.transform.position + (Vector3.up * node.gVal * 0.1f)), Color.red, 1);
                     Debug.DrawLine(node.transform.position, (node.transform.position + (Vector3.down * 7)), Color.cyan, 1);
                     // The goal is accepted as soon as it is seen as a neighbour, not when it is
