@@ -19,9 +19,7 @@ public class DestructableTerrain : UnityEngine.MonoBehaviour
         if (!(((Effectable) this.GetComponent (typeof(Effectable))).health > 0)) {
             UnityEngine.Object.Destroy (this.gameObject);
             DestroyedTerrain temp;
-            // The debris is spawned at localPosition, which matches the world position only when
-            // this object has no parent.
-            temp = (DestroyedTerrain) UnityEngine.Object.Instantiate (corpse, this.transform.localPosition, UnityEngine.Quaternion.identity);
+            temp = (DestroyedTerrain) UnityEngine.Object.Instantiate (corpse, this.transform.position, UnityEngine.Quaternion.identity);
         }
     }
 

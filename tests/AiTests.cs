@@ -320,6 +320,7 @@ public class AiTests
 		Assert.Equal(1, agent.targetInd);
 		Assert.Equal(new[] { n[3], n[2], n[1], n[0] }, AiController.FindPath(n[0], n[3]).Cast<AiNode>());
 		Assert.Null(AiController.FindPath(n[0], n[4]));
+		Assert.Equal(new[] { n[1] }, AiController.FindPath(n[1], n[1]).Cast<AiNode>());
 		walker.MoveInDirection(new Vector3(1, 5, 0));
 		Near(new Vector3(20.2f, 3, -20), walker.transform.position);
 		Assert.True(walker.rigidbody.isKinematic);
@@ -349,6 +350,7 @@ public class AiTests
 			piece.transform.localPosition = new Vector3(0, 0, 1.5f);
 			foreach (GameObject part in new[] { rubble, piece }) Add<Rigidbody>(part);
 			DestructableTerrain rock = Add<DestructableTerrain>(Box(Thing("Rock", 20, -17)));
+			rock.transform.parent = Thing("Cliff", 5, -5).transform;
 			rock.corpse = Add<DestroyedTerrain>(rubble);
 			terrain = Get<Effectable>(rock);
 			go = Box(Thing("Pipes", 17, -20));
@@ -373,6 +375,7 @@ public class AiTests
 		Rigidbody chunk = (Rigidbody)corpse.GetComponentsInChildren(typeof(Rigidbody))[1];
 		Assert.NotEqual(Vector3.zero, chunk.velocity);
 		Assert.NotNull(Get<Debris>(chunk));
+		Assert.Single(corpse.GetComponents(typeof(Debris)));
 		Engine.Frames(30);
 		Assert.False(pipes);
 		Assert.Equal(new[] { bang, bang }, AudioSource.clipsAtPoint);
