@@ -33,10 +33,10 @@ public class AttackMobBehavior : MobBehavior {
 	public UnityEngine.Vector3 visEffectDir;
 
 	public override bool DoActiveBehavior() {
-		UnityEngine.Vector3 toTarget = mob.target.position - this.transform.position;
-
 		if (mob.target == null)
 			return false;
+
+		UnityEngine.Vector3 toTarget = mob.target.position - this.transform.position;
 
 		if (!isAttacking) {
 			// Cooldown only counts up after damage has landed. With cooldownDuration 2 and about
@@ -99,8 +99,10 @@ public class AttackMobBehavior : MobBehavior {
 	/// Read-only version of the start conditions in DoActiveBehavior. It does not change any timer.
 	/// </summary>
 	public virtual bool CanAttack() {
+		if (mob.target == null)
+			return false;
 		UnityEngine.Vector3 toTarget = mob.target.position - this.transform.position;
-		if (mob.target != null && cooldownTimer >= cooldownDuration && toTarget.magnitude <= attackRange && UnityEngine.Vector3.Angle(toTarget.normalized, this.transform.forward) <= minAttackAccuracy )
+		if (cooldownTimer >= cooldownDuration && toTarget.magnitude <= attackRange && UnityEngine.Vector3.Angle(toTarget.normalized, this.transform.forward) <= minAttackAccuracy )
 			return true;
 		else
 			return false;

@@ -13,6 +13,8 @@ public class FleeMobBehavior : MobBehavior {
 	public float fleeDistance;
 
 	public override bool DoActiveBehavior() {
+		if (mob.target == null)
+			return false;
 		// The desired direction points away from the target and is probed 10 units ahead, so a
 		// wall bends the route.
 		UnityEngine.Vector3 dir = ((MobPathfinding)((MobPathfinding)this.GetComponent(typeof(MobPathfinding)))).GetWalkDirection(((UnityEngine.Vector3)(this.transform.position - mob.target.position)).normalized, 10.0f);
@@ -22,8 +24,7 @@ public class FleeMobBehavior : MobBehavior {
 		if (!(diff <= fleeDistance))
 			return false;
 		else {
-			if (mob.target != null)
-				((LandMovement)((LandMovement)this.GetComponent(typeof(LandMovement)))).legsSpeed = this.transform.forward;
+			((LandMovement)((LandMovement)this.GetComponent(typeof(LandMovement)))).legsSpeed = this.transform.forward;
 			mob.model.CrossFade(animationName, 0.3F);
 			// Animation and turn rates scale with actual ground speed, so a stalled mob neither
 			// animates nor turns.
