@@ -25,10 +25,8 @@ public class CharacterScript : MonoBehaviour {
         ent.npos = AiController.GetNodePosFromVec(transform.position);
         if (eff.health <= 0) {
             if (PlayerDeathSound != null) {
-                // An AudioSource is added on demand so the death sound can play.
-                if (gameObject.GetComponent(typeof(AudioSource)) == null)
-                    gameObject.AddComponent(typeof(AudioSource));
-                (gameObject.GetComponent(typeof(AudioSource)) as AudioSource).PlayOneShot(PlayerDeathSound);
+                // Played at the spot, not on this object, which is destroyed this frame.
+                AudioSource.PlayClipAtPoint(PlayerDeathSound, transform.position);
             }
             controller.PlayerDeath();
             Lumos.Event("Player died", Time.timeSinceLevelLoad);

@@ -291,7 +291,8 @@ public class PlayerTests
 		Assert.Single(Lumos.events, e => e.Key == "Player is between 50% and 75% health");
 		health.DoEffect(new WeaponEffect { slicing = 100 });
 		Engine.Frames(2);
-		Assert.Equal(new[] { health.hurtSound, health.hurtSound, script.PlayerDeathSound }, voice.oneShots);
+		Assert.Equal(new[] { health.hurtSound, health.hurtSound }, voice.oneShots);
+		Assert.Equal(new[] { script.PlayerDeathSound }, AudioSource.clipsAtPoint);
 		Assert.False(player);
 		Assert.False(hand);
 		Assert.Equal(GameFocus.Notice, control.focus);
