@@ -56,10 +56,10 @@ public class LandMovement : MonoBehaviour
 		}
 		if (isStanding)
 		{
-			// Cancels gravity and velocity along the ground normal, then snaps the body to
-			// standLength above the hit point.
+			// Cancels gravity and velocity along the ground normal, then snaps the body so that
+			// the legs start standLength above the hit point.
 			rigidbody.AddForce((Vector3.Project(rigidbody.velocity, legsCast.normal) + Physics.gravity) * rigidbody.mass * -1f);
-			rigidbody.position = legsCast.point + transform.TransformDirection(legsStart) - (standLength * Physics.gravity.normalized);
+			rigidbody.position = legsCast.point - transform.TransformDirection(legsStart) - (standLength * Physics.gravity.normalized);
 			// On a moving rigidbody, movement is measured relative to the ground's velocity at the
 			// contact point.
 			if (((Rigidbody) legsCast.collider.GetComponent(typeof(Rigidbody))) != null)

@@ -77,13 +77,14 @@ public class PlayerTests
 		CharacterWeapon holder = Holder(control);
 		Transform player = control.mainCharacter.transform;
 		LandMovement legs = (LandMovement)player.GetComponent(typeof(LandMovement));
+		legs.legsStart = Vector3.up;
 		Input.SetAxis("Mouse X", 1);
 		Input.SetAxis("Horizontal", 1);
 		Engine.Frames(120);
 		Near(player.position + new Vector3(1.35f, 0, 0), holder.hand.position);
 		Near(Vector3.right, legs.legsSpeed);
 		Assert.True(legs.isStanding);
-		Assert.Equal(2.5f, player.position.y, 3);
+		Assert.Equal(1.5f, player.position.y, 3);
 		Assert.InRange(player.position.x, 1.5f, 2.5f);
 		WeaponSegment weapon = holder.weapon;
 		Near(holder.hand.position, weapon.rootPart.transform.position, 0.1f);
