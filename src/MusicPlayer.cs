@@ -25,6 +25,11 @@ public class MusicPlayer : MonoBehaviour
 		if (source == null)
 		{
 			SetupSource();
+			// An inspector clip with no song asked for yet is the one to play.
+			if (targetClip == null)
+			{
+				targetClip = clip;
+			}
 			clip = null;
 		}
 		// Switching is edge-triggered: a new song starts only when targetClip differs from the
@@ -55,10 +60,11 @@ public class MusicPlayer : MonoBehaviour
 		Camera currentCam = Camera.main;
 		if (currentCam.audio == null)
 		{
-			source = ((AudioSource) currentCam.gameObject.AddComponent(typeof(AudioSource)));
-			source.volume = volume;
-			source.loop = true;
+			currentCam.gameObject.AddComponent(typeof(AudioSource));
 		}
+		source = currentCam.audio;
+		source.volume = volume;
+		source.loop = true;
 	}
 	
 	public virtual void Main()

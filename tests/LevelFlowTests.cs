@@ -132,7 +132,7 @@ public class LevelFlowTests
 		AudioClip boss = new AudioClip { name = "boss" };
 		Engine.AddScene(3, () =>
 		{
-			new GameObject("Camera").AddComponent(typeof(Camera));
+			new GameObject("Camera").AddComponent(typeof(Camera)).gameObject.AddComponent(typeof(AudioSource));
 			signal = (BooleanValueTerminal)new GameObject("Signal").AddComponent(typeof(BooleanValueTerminal));
 			FadeMusicDoodad fade = (FadeMusicDoodad)new GameObject("Fade").AddComponent(typeof(FadeMusicDoodad));
 			fade.input.terminal = signal;
