@@ -31,7 +31,7 @@ public class WeaponEffect
 [System.Serializable]
 public class AllegiancyList
 {
-	public Allegiance[] allied;
+	public Allegiance[] allied = new Allegiance[0];
 
     public AllegiancyList()
 	{

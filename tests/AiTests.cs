@@ -424,6 +424,7 @@ public class AiTests
 		while (fuse) Engine.Frame();
 		Assert.Equal(100 - 125f / 30 - 0.0625f, near.health, 3);
 		Assert.Equal(100, ally.health);
+		Assert.Equal(0, new AllegiancyList().GetAffiliation(ally.allegiancies));
 		Assert.Equal(new float[] { 2, 2 }, new[] { near.fire, ally.fire });
 		Assert.Equal(new[] { bang }, AudioSource.clipsAtPoint);
 		Transform flash = ((Component)Object.FindObjectsOfType(typeof(Transform)).First(t => t.name == "Flash(Clone)")).transform;
