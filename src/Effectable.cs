@@ -130,7 +130,7 @@ public class Effectable : MonoBehaviour
 	{
 		if (penetration > 0)
 		{
-			penetration = Mathf.Clamp01(penetration - penetrationHealing);
+			penetration = Mathf.Clamp01(penetration - penetrationHealing * Time.deltaTime);
 		}
 		if (fireObj)
 		{

@@ -229,6 +229,9 @@ public class PlayerTests
 		Engine.Frames(60);
 		Assert.Empty(Numbers(control));
 		Assert.Equal(0, control.gui.damageDisplays.length);
+		near.penetration = 1;
+		Engine.Frames(30);
+		Assert.Equal(0.75f, near.penetration, 3);
 		Assert.Empty(Engine.errors);
 	}
 
