@@ -135,7 +135,7 @@ public class GameController : MonoBehaviour
 					Time.timeScale=0.0f;
 					
 				}
-				else
+				else if (this.focus == GameFocus.Workshop)
 				{
 					Lumos.Event("Exiting workshop",false);
 					

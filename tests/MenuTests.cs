@@ -123,6 +123,7 @@ public class MenuTests
 		GameController control = InLevel();
 		MenuScript pause = (MenuScript)control.GetComponent(typeof(MenuScript));
 		Key("escape");
+		Key("q");
 		Assert.Equal(GameFocus.Pause, control.focus);
 		Assert.Equal(0, Time.timeScale);
 		Assert.False(Screen.lockCursor);
