@@ -139,7 +139,7 @@ public class GameController : MonoBehaviour
 				{
 					Lumos.Event("Exiting workshop",false);
 					
-					Lumos.Event("Credit spent at workshop",this.state.credits - this.workshopStartCredit,true);
+					Lumos.Event("Credit spent at workshop",this.workshopStartCredit - this.state.credits,true);
 					// Remaining credit divided by starting credit; zero starting credit gives NaN
 					// or infinity.
 					Lumos.Event("Percent of credit spent",(this.state.credits * 1.0f) / (this.workshopStartCredit * 1.0f),true);
@@ -207,7 +207,11 @@ public class GameController : MonoBehaviour
 			
 			Lumos.Event("Time to load level (" + level + ")",Time.time - this.levelLoadTime);
 			
-			this.music.CrossFade(this.levels.levels[this.currentLevel].startingMusic);
+			// Key n can load a scene before any level was chosen; then the music stays.
+			if (this.currentLevel >= 0)
+			{
+				this.music.CrossFade(this.levels.levels[this.currentLevel].startingMusic);
+			}
 		}
 	}
 	
