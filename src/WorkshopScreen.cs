@@ -397,8 +397,8 @@ public class WorkshopScreen : MonoBehaviour
 				
 				if (partConfig.connected[j] == -1)
 				{
-					// partRect is reused as the connector's hit area, but only updated for
-					// unconnected connectors; otherwise it still holds the part's rect.
+					// partRect is reused as the connector's hit area; only unconnected
+					// connectors get one, and only they are hit-tested below.
 					partRect=new Rect(0,-61.0f,dirVector.magnitude * this.assemblyScale,61.0f);
 					
 					GUI.DrawTexture(partRect,this.connectorTex);
@@ -406,7 +406,7 @@ public class WorkshopScreen : MonoBehaviour
 				
 				//Connector Highlight
 				
-				if (this.draggingPart != i && this.draggingPart > 0 && partRect.Contains(Event.current.mousePosition))
+				if (this.draggingPart != i && this.draggingPart > 0 && partConfig.connected[j] == -1 && partRect.Contains(Event.current.mousePosition))
 				{
 					this.attachingPart=i;
 					this.attachingConnector=j;

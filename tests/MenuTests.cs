@@ -156,7 +156,13 @@ public class MenuTests
 		Engine.Frame();
 		Assert.Equal(15, control.state.credits);
 		Assert.Equal(3, workshop.draggingPart);
-		Rect connector = GUI.drawn.Where(d => d.texture == workshop.connectorTex).ElementAt(4).rect;
+		Rect[] connectors = GUI.drawn.Where(d => d.texture == workshop.connectorTex).Select(d => d.rect).ToArray();
+		workshop.weaponParts[2].connected[1] = 0;
+		Move(connectors[5].x + 5, connectors[5].y + connectors[5].height / 2);
+		Engine.Frame();
+		Assert.False(workshop.draggingAttached);
+		workshop.weaponParts[2].connected[1] = -1;
+		Rect connector = connectors[4];
 		Move(connector.x + connector.width - 5, connector.y + connector.height / 2);
 		Engine.Frame();
 		Assert.True(workshop.draggingAttached);
