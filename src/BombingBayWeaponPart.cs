@@ -47,7 +47,7 @@ public class BombingBayWeaponPart : WeaponPart {
 		if(doingAbility) {
 			if(bombsUnloaded < numBombs) {
 				// Bomb n drops at n*unloadSpeed seconds: with 5 bombs at 0.3 the last drops at 1.2
-				// s, past the 0.9 s duration, so it is never released.
+				// s, past the 0.9 s duration, so the ability lasts until it is released.
 				if(abilityTimer >= bombsUnloaded*unloadSpeed) {
 					Rigidbody bomb = Instantiate(bombPrefab, transform.position+(unloadDirection*1), Random.rotation) as Rigidbody;
 					// Bombs inherit the part's velocity plus the throw.
@@ -58,7 +58,7 @@ public class BombingBayWeaponPart : WeaponPart {
 			
 			// advance the ability timer and disable ability if finished
 			abilityTimer += Time.deltaTime;
-			if(abilityTimer > abilityDuration) {
+			if(abilityTimer > abilityDuration && bombsUnloaded >= numBombs) {
 				doingAbility = false;
 			}
 		}

@@ -138,11 +138,11 @@ public class PlayerTests
 		float charge = weapon.charge;
 		Click(2);
 		Assert.Equal(charge - 60 + 10 / 60f, weapon.charge, 2);
-		Engine.Frames(60);
+		Engine.Frames(80);
 		int bombs = Object.FindObjectsOfType(typeof(BBbomb)).Length;
-		Assert.InRange(bombs, 3, 4);
+		Assert.Equal(5, bombs);
 		Assert.Empty(AudioSource.clipsAtPoint);
-		Engine.Frames(100);
+		Engine.Frames(120);
 		Assert.Empty(Object.FindObjectsOfType(typeof(BBbomb)));
 		Assert.Equal(bombs, AudioSource.clipsAtPoint.Count);
 		Assert.Empty(Engine.errors);
