@@ -42,6 +42,8 @@ public class FollowerCamera1 : MonoBehaviour
 			
 			// Only layer mask bit 8 is tested; a hit pulls the camera in front of the obstacle.
 			var hits = Physics.RaycastAll(followee.transform.position,cameraPosOffset,cameraPosOffset.magnitude,layerMask);
+			// RaycastAll gives its hits in no order; the nearest is the one that blocks the view.
+			System.Array.Sort(hits,(a,b) => a.distance.CompareTo(b.distance));
 			if(hits.Length > 0){
 				cameraPosOffset = hits[0].point - followee.transform.position;
 				// Distance lost to the obstacle is added back as height, so a hit at 3 of 7 raises

@@ -346,10 +346,13 @@ public class LevelLogicTests
 			body = Make<Rigidbody>("Body");
 			body.useGravity = false;
 			body.velocity = new Vector3(10, 0, 0);
-			GameObject wall = new GameObject("Wall");
-			wall.layer = 8;
-			wall.transform.position = new Vector3(0, 0, -3);
-			Add<BoxCollider>(wall).size = new Vector3(1000, 10, 0.2f);
+			foreach (float z in new[] { -5f, -3f })
+			{
+				GameObject wall = new GameObject("Wall");
+				wall.layer = 8;
+				wall.transform.position = new Vector3(0, 0, z);
+				Add<BoxCollider>(wall).size = new Vector3(1000, 10, 0.2f);
+			}
 			follower = Make<FollowerCamera>("Cam");
 			walled = Make<FollowerCamera1>("Cam1");
 			old = Make<FollowerCameraOld>("CamOld");
