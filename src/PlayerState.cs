@@ -62,12 +62,14 @@ public class WeaponPartConfig
 	}
 
 	/// <summary>
-	/// MemberwiseClone shares the connected array between copy and original, so editing connections
-	/// on one changes both.
+	/// MemberwiseClone, with its own copy of the connected array, so editing connections on one
+	/// leaves the other.
 	/// </summary>
 	internal WeaponPartConfig ShallowCopy()
 	{
-		return (WeaponPartConfig) MemberwiseClone();
+		WeaponPartConfig copy = (WeaponPartConfig) MemberwiseClone();
+		copy.connected = (int[]) connected.Clone();
+		return copy;
 	}
 }
 

@@ -114,12 +114,14 @@ public class LevelFlowTests
 		{
 			control.state.credits = 3;
 			control.state.weapons[0].parts[1].pos = new Vector2(9, 9);
+			control.state.weapons[0].parts[1].connected[0] = 2;
 			Die(control);
 			Wait();
 			Engine.Frames(3);
 			Assert.Equal(1, control.currentLevel);
 			Assert.Equal(35, control.state.credits);
 			Assert.Equal(new Vector2(0, 2.15f), control.state.weapons[0].parts[1].pos);
+			Assert.Equal(-1, control.state.weapons[0].parts[1].connected[0]);
 		}
 		Assert.Empty(Engine.errors);
 	}
