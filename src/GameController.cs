@@ -140,9 +140,9 @@ public class GameController : MonoBehaviour
 					Lumos.Event("Exiting workshop",false);
 					
 					Lumos.Event("Credit spent at workshop",this.workshopStartCredit - this.state.credits,true);
-					// Remaining credit divided by starting credit; zero starting credit gives NaN
+					// Spent credit divided by starting credit; zero starting credit gives NaN
 					// or infinity.
-					Lumos.Event("Percent of credit spent",(this.state.credits * 1.0f) / (this.workshopStartCredit * 1.0f),true);
+					Lumos.Event("Percent of credit spent",((this.workshopStartCredit - this.state.credits) * 1.0f) / (this.workshopStartCredit * 1.0f),true);
 					
 					this.workshop.Exit();
 					

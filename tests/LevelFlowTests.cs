@@ -184,7 +184,7 @@ public class LevelFlowTests
 			"Starting Level", "Time to load level (2)", "Player died" }, Lumos.events.Select(e => e.Key));
 		Assert.Equal(20f, Logged("Accessing workshop with credit"));
 		Assert.Equal(0f, Logged("Credit spent at workshop"));
-		Assert.Equal(1f, Logged("Percent of credit spent"));
+		Assert.Equal(0f, Logged("Percent of credit spent"));
 		Assert.InRange((float)Logged("Time to complete level 0"), 4f, 4.5f);
 		Assert.InRange((float)Logged("Player died"), 0.01f, 0.2f);
 		Assert.Empty(Engine.errors);
