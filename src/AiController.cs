@@ -82,8 +82,8 @@ public class AiController : MonoBehaviour {
                         node.gVal = current.gVal + g;
                     Debug.DrawLine(node.transform.position, (node.transform.position + (Vector3.up * node.gVal * 0.1f)), Color.red, 1);
                     Debug.DrawLine(node.transform.position, (node.transform.position + (Vector3.down * 7)), Color.cyan, 1);
-                    // The goal is accepted as soon as it is seen as a neighbour, not when it is
-                    // expanded, so the returned route need not be the shortest.
+                    // The goal is accepted as soon as it is seen as a neighbour (it is expanded
+                    // only as the start), so the returned route need not be the shortest.
                     if (node == goal) {
                         output.Add(node);
                         return ParentWisePath(output, node, start);
