@@ -20,7 +20,7 @@ public class AiObstacle : MonoBehaviour {
         for (int i = 0; i < objs.Length; i++) {
             AiObstacle obj = objs[i].GetComponent(typeof(AiObstacle)) as AiObstacle;
             if (obj != null)
-                output += (transform.position - obj.transform.position).normalized * 1;
+                output += (transform.position - obj.transform.position).normalized;
         }
         return output;
     }

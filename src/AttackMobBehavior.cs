@@ -81,7 +81,7 @@ public class AttackMobBehavior : MobBehavior {
 		}
 
 		if (AttackSound != null && !soundPlayed && attackTimer >= soundDelay) {
-			((UnityEngine.AudioSource)((UnityEngine.AudioSource)this.GetComponent(typeof(UnityEngine.AudioSource)))).PlayOneShot(AttackSound);
+			((UnityEngine.AudioSource)this.GetComponent(typeof(UnityEngine.AudioSource))).PlayOneShot(AttackSound);
 			soundPlayed = true;
 		}
 
@@ -89,7 +89,7 @@ public class AttackMobBehavior : MobBehavior {
 		// a new attack resets doneDamage.
 		if (attackTimer >= attackDuration)
 			isAttacking = false;
-		((LandMovement)((LandMovement)this.GetComponent(typeof(LandMovement)))).legsSpeed = UnityEngine.Vector3.zero;
+		((LandMovement)this.GetComponent(typeof(LandMovement))).legsSpeed = UnityEngine.Vector3.zero;
 		// The mob stays claimed by this behaviour for every frame of an attack, and its legs are
 		// held still.
 		return true;

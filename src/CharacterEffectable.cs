@@ -20,8 +20,8 @@ public class CharacterEffectable : Effectable {
         for (int i = 0; i < healthPieces; i++) {
             // Health is split into four quarter bands; for example band 1 covers values above 25%
             // up to 50%.
-            float lpart = (1f/(healthPieces*1f))*(i*1f);
-            float rpart = (1f/(healthPieces*1f))*((i+1)*1f);
+            float lpart = (1f/healthPieces)*i;
+            float rpart = (1f/healthPieces)*(i+1);
             if (health <= maxHealth*lpart || health > maxHealth*rpart)
                 continue;
             // An event is reported only on the frame health enters a new band.

@@ -35,7 +35,7 @@ public class DeathMobBehavior : MobBehavior {
 			UnityEngine.Object.Destroy(this.gameObject);
 		}
 		
-		((LandMovement)((LandMovement)this.GetComponent(typeof(LandMovement)))).legsSpeed = UnityEngine.Vector3.zero;
+		((LandMovement)this.GetComponent(typeof(LandMovement))).legsSpeed = UnityEngine.Vector3.zero;
 		return true;
 	}
 }

@@ -14,7 +14,7 @@ public class DroneMissile : MonoBehaviour
 		// An AudioSource is added if missing so the launch sound can play.
 		if (startSound != null)
 		{
-			if (((AudioSource) GetComponent(typeof(AudioSource))) == null)
+			if (GetComponent(typeof(AudioSource)) == null)
 			{
 				gameObject.AddComponent(typeof(AudioSource));
 			}
@@ -25,7 +25,7 @@ public class DroneMissile : MonoBehaviour
 	public virtual void OnTriggerEnter(Collider coll)
 	{
 		// Passes through mobs and triggers so drones do not blow up their own missiles.
-		if (((Mob) coll.gameObject.GetComponent(typeof(Mob))) != null || coll.isTrigger)
+		if (coll.gameObject.GetComponent(typeof(Mob)) != null || coll.isTrigger)
 		{
 			return;
 		}

@@ -26,10 +26,10 @@ public class ExplodeDeathMobBehavior : MobBehavior {
 		despawnTimer += UnityEngine.Time.deltaTime;
 		
 		if(despawnTimer >= despawnTime){
-			((Explosive)((Explosive)this.GetComponent(typeof(Explosive)))).Explode();
+			((Explosive)this.GetComponent(typeof(Explosive))).Explode();
 			UnityEngine.Object.Destroy(this.gameObject);
 		}
-		((LandMovement)((LandMovement)this.GetComponent(typeof(LandMovement)))).legsSpeed = UnityEngine.Vector3.zero;
+		((LandMovement)this.GetComponent(typeof(LandMovement))).legsSpeed = UnityEngine.Vector3.zero;
 		return true;
 	}
 }

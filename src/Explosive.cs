@@ -32,7 +32,7 @@ public class Explosive : MonoBehaviour {
         AudioSource.PlayClipAtPoint(ExplosionSound, transform.position);
 
 		var objs = 
-            (Collider[])Physics.OverlapSphere (
+            Physics.OverlapSphere (
                 transform.position, explodeRadius);
 
         if (spawn != null) {
@@ -43,7 +43,7 @@ public class Explosive : MonoBehaviour {
 			
 
         for (int i = 0; i < objs.Length; i ++) {
-            var cs = objs[i] as Collider;
+            var cs = objs[i];
 
             // Only colliders carrying an Effectable are affected; each collider is handled
             // separately.

@@ -152,7 +152,7 @@ public class GameController : MonoBehaviour
 					
 					Time.timeScale=1.0f;
 					
-					((CharacterWeapon)(this.mainCharacter.GetComponent(typeof(CharacterWeapon)))).SwapWeapon(this.state.weapons[0] as WeaponConfig);
+					((CharacterWeapon)(this.mainCharacter.GetComponent(typeof(CharacterWeapon)))).SwapWeapon(this.state.weapons[0]);
 				}
 			}
 			
@@ -221,7 +221,7 @@ public class GameController : MonoBehaviour
 		if (mainCharacterScript != null)
 		{
 			this.mainCharacter=mainCharacterScript.gameObject;
-			((CharacterWeapon)(this.mainCharacter.GetComponent(typeof(CharacterWeapon)))).SwapWeapon(this.state.weapons[0] as WeaponConfig);
+			((CharacterWeapon)(this.mainCharacter.GetComponent(typeof(CharacterWeapon)))).SwapWeapon(this.state.weapons[0]);
 			this.inGame=true;
 			this.focus=GameFocus.Game;
 		}
@@ -299,7 +299,7 @@ public class GameController : MonoBehaviour
 		Lumos.Event("Completed level " + this.currentLevel,true);
 		Lumos.Event("Time to complete level " + this.currentLevel,Time.timeSinceLevelLoad);
 		Lumos.Event("Credit after level " + this.currentLevel);
-		Lumos.Event("Number of uncollected coins after " + this.currentLevel,((CreditObject[])(UnityEngine.Object.FindObjectsOfType(typeof(CreditObject)))).Length);
+		Lumos.Event("Number of uncollected coins after " + this.currentLevel,UnityEngine.Object.FindObjectsOfType(typeof(CreditObject)).Length);
 		
 		// Only level 0 advances to the next level; every later level returns to the menu.
 		if (this.currentLevel < 1)

@@ -46,7 +46,7 @@ public class LandMovement : MonoBehaviour
 			Debug.DrawLine(transform.TransformPoint(legsStart), hit.point, Color.gray, 1f);
 			// Skips hits farther than the nearest so far, the weapon and its parts, and triggers,
 			// so the player never stands on their own weapon.
-			if (hit.distance >= closest || ((SwordDynamics) hit.transform.GetComponent(typeof(SwordDynamics))) != null || ((WeaponPart) hit.transform.GetComponent(typeof(WeaponPart))) != null || hit.collider.isTrigger)
+			if (hit.distance >= closest || hit.transform.GetComponent(typeof(SwordDynamics)) != null || hit.transform.GetComponent(typeof(WeaponPart)) != null || hit.collider.isTrigger)
 			{
 				continue;
 			}
@@ -62,13 +62,13 @@ public class LandMovement : MonoBehaviour
 			rigidbody.position = legsCast.point - transform.TransformDirection(legsStart) - (standLength * Physics.gravity.normalized);
 			// On a moving rigidbody, movement is measured relative to the ground's velocity at the
 			// contact point.
-			if (((Rigidbody) legsCast.collider.GetComponent(typeof(Rigidbody))) != null)
+			if (legsCast.collider.GetComponent(typeof(Rigidbody)) != null)
 			{
-				groundMovement = ((Vector3) (rigidbody.velocity - legsCast.rigidbody.GetPointVelocity(legsCast.point)));
+				groundMovement = rigidbody.velocity - legsCast.rigidbody.GetPointVelocity(legsCast.point);
 			}
 			else
 			{
-				groundMovement = ((Vector3) rigidbody.velocity);
+				groundMovement = rigidbody.velocity;
 			}
 			// A fixed-size push toward the wanted run velocity; its size does not shrink near the
 			// target.

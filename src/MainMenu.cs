@@ -96,7 +96,7 @@ public class MainMenu : UnityEngine.MonoBehaviour
             // Three 768-tall panels are stacked: old, current and a filler, so the slide never
             // shows an empty gap.
             for (int i = 0; i < 3; i++) {
-                float transition = UnityEngine.Mathf.SmoothStep ((float) 0, (float) 1, this.screenTransition);
+                float transition = UnityEngine.Mathf.SmoothStep (0, 1f, this.screenTransition);
                 UnityEngine.GUI.BeginGroup (new UnityEngine.Rect (UnityEngine.Screen.width / 2 - 512, UnityEngine.Screen.height / 2 - 384 + i * 768 - transition * 768, 1024, 768));
                 if (i == 0) {
                     if (((int) this.oldScreen) >= 0) {

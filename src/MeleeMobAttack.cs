@@ -19,7 +19,7 @@ public class MeleeMobAttack : MobAttack
 		{
 			return;
 		}
-		if (((Effectable) target.GetComponent(typeof(Effectable))) != null)
+		if (target.GetComponent(typeof(Effectable)) != null)
 		{
 			WeaponEffect effect = new WeaponEffect();
 			effect.force = (mob.target.position - transform.position).normalized * forceModifier;

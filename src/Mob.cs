@@ -18,8 +18,8 @@ public class Mob : UnityEngine.MonoBehaviour {
 	public int layerMask = 256;
 	
 	public virtual void Awake() {
-		this.model = ((UnityEngine.Animation)((UnityEngine.Animation)this.GetComponentInChildren(typeof(UnityEngine.Animation))));
-		this.eff = ((Effectable)((Effectable)this.GetComponent(typeof(Effectable))));
+		this.model = ((UnityEngine.Animation)this.GetComponentInChildren(typeof(UnityEngine.Animation)));
+		this.eff = ((Effectable)this.GetComponent(typeof(Effectable)));
 		
 		// Adds an AudioSource, which the behaviours and PlayMobSound play through.
 		this.gameObject.AddComponent(typeof(UnityEngine.AudioSource));
@@ -35,7 +35,7 @@ public class Mob : UnityEngine.MonoBehaviour {
 		// Once a behaviour claims the frame, every later one only gets DoPassiveBehavior. Earlier
 		// ones that declined get neither.
 		bool activeBehavior = true;
-		for (int i = 0; i < System.Linq.Enumerable.Count(activeBehaviors); i++) {
+		for (int i = 0; i < activeBehaviors.Length; i++) {
 			if (activeBehavior) {
 				if (this.activeBehaviors[i].DoActiveBehavior()) {
 					activeBehavior = false;

@@ -12,8 +12,8 @@ public class MobPathfinding : UnityEngine.MonoBehaviour {
 	public int mask = 768;
 
 	public virtual void Awake() {
-		mob = ((Mob)((Mob)this.GetComponent(typeof(Mob))));
-		aiControl =  ((AiController)((AiController)UnityEngine.Object.FindObjectOfType(typeof(AiController))));
+		mob = ((Mob)this.GetComponent(typeof(Mob)));
+		aiControl =  ((AiController)UnityEngine.Object.FindObjectOfType(typeof(AiController)));
 	}
 
 	public virtual void Start() {
@@ -30,7 +30,7 @@ public class MobPathfinding : UnityEngine.MonoBehaviour {
 		if (currentWaypoint != null) {
 			// Once the waypoint is the target itself, the beacon graph is no longer consulted.
 			if (currentWaypoint != mob.target) {
-				UnityEngine.Transform newWaypoint = ((AiBeacon)((AiBeacon)currentWaypoint.GetComponent(typeof(AiBeacon)))).GetIdealPath(mob.target);
+				UnityEngine.Transform newWaypoint = ((AiBeacon)currentWaypoint.GetComponent(typeof(AiBeacon))).GetIdealPath(mob.target);
 				UnityEngine.Debug.DrawLine(this.transform.position, newWaypoint.position, UnityEngine.Color.gray, 1);
 				// Switches to the beacon's suggested next node only if it can be seen from here.
 				if (!UnityEngine.Physics.Linecast(this.transform.position, newWaypoint.position, mask))

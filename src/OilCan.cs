@@ -39,7 +39,7 @@ public class OilCan : UnityEngine.MonoBehaviour
         if (OilCanExplodeSound != null) {
             // An AudioSource is added only when it is missing, so PlayOneShot always has a source
             // to play on.
-            if ((UnityEngine.AudioSource) this.GetComponent (typeof(UnityEngine.AudioSource)) == null)
+            if (this.GetComponent (typeof(UnityEngine.AudioSource)) == null)
                 this.gameObject.AddComponent (typeof(UnityEngine.AudioSource));
             ((UnityEngine.AudioSource) this.GetComponent (typeof(UnityEngine.AudioSource))).PlayOneShot (OilCanExplodeSound);
         }

@@ -54,7 +54,7 @@ public class PreAttackMobBehavior : MobBehavior {
 				return false;
 			}
 
-			((LandMovement)((LandMovement)this.GetComponent(typeof(LandMovement)))).legsSpeed = UnityEngine.Vector3.zero;
+			((LandMovement)this.GetComponent(typeof(LandMovement))).legsSpeed = UnityEngine.Vector3.zero;
 			mob.RotateTo(toTarget.normalized, rotationSpeed);
 
 			timer += UnityEngine.Time.deltaTime;

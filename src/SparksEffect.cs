@@ -20,7 +20,7 @@ public class SparksEffect : VisualEffect {
 			this.audio.volume = UnityEngine.Mathf.Clamp01(force*0.0002f);
 			if (collisionSounds.Length > 0) {
 				// The integer Range excludes its upper bound, so the index stays in range.
-				int index = ((int)UnityEngine.Random.Range(0, collisionSounds.Length));
+				int index = UnityEngine.Random.Range(0, collisionSounds.Length);
 				this.audio.PlayOneShot(collisionSounds[index]);
 			}
 		}

@@ -9,7 +9,7 @@ public class WeaponAssembler : UnityEngine.MonoBehaviour {
 	private GameController control;
 
 	public virtual void Awake() {
-		control = ((GameController)((GameController)this.GetComponent(typeof(GameController))));
+		control = ((GameController)this.GetComponent(typeof(GameController)));
 	}
 
 	public virtual void Start() {
@@ -25,12 +25,12 @@ public class WeaponAssembler : UnityEngine.MonoBehaviour {
 	/// is placed at pos.
 	/// </summary>
 	public virtual WeaponSegment CreateWeapon(WeaponConfig weapon, UnityEngine.Vector3 pos) {
-		WeaponSegment weaponObj = ((WeaponSegment)((WeaponSegment)UnityEngine.Object.Instantiate(this.segmentPrefab, pos, UnityEngine.Quaternion.identity)));
+		WeaponSegment weaponObj = ((WeaponSegment)UnityEngine.Object.Instantiate(this.segmentPrefab, pos, UnityEngine.Quaternion.identity));
 		WeaponPartInfo[] prefabs = control.parts.parts;
 		UnityScript.Lang.Array partList = new UnityScript.Lang.Array();
 		WeaponPartConfig prevPart = null;
 		for (int i = 0; i < weapon.parts.Count; i++) {
-			WeaponPartConfig part = ((WeaponPartConfig)weapon.parts[i]);
+			WeaponPartConfig part = weapon.parts[i];
 			WeaponPart partObj = ((WeaponPart)UnityEngine.Object.Instantiate(prefabs[part.type].prefab));
 			partList.Push(partObj);
 			if (i == 0) {

@@ -473,7 +473,7 @@ public class WorkshopScreen : MonoBehaviour
 		//Set weapon vars based on new weapon.
 		
 		this.weapon=index;
-		this.weaponConfig=(WeaponConfig)this.control.state.weapons[this.weapon];
+		this.weaponConfig=this.control.state.weapons[this.weapon];
 		// Shares the list with the player state, so edits here change the saved weapon directly.
 		this.weaponParts=this.weaponConfig.parts;
 	}
