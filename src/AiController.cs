@@ -30,15 +30,13 @@ public class AiController : MonoBehaviour {
     /// none contains it, the result is a default AiNodePos with a null node.
     /// </summary>
     public static AiNodePos GetNodePosFromVec(Vector3 vec) {
-        AiNodePos pos = new AiNodePos();
         for (int i = 0; i < nodes.Length; i++) {
             Vector2 res = nodes[i].VecToPos(vec);
             if (nodes[i].IsPosInsidePoly(res)) {
-                AiNodePos fpos = new AiNodePos(res, nodes[i]);
-                return fpos;
+                return new AiNodePos(res, nodes[i]);
             }
         }
-        return pos;
+        return new AiNodePos();
     }
 
     /// <summary>

@@ -26,11 +26,9 @@ public class AiMovement : MonoBehaviour {
     }
 
     public virtual void Grip(Vector3 offset) {
-        RaycastHit[] arr = default(RaycastHit[]);
-        int frames 
-            = default(int);
+        int frames = 0;
         // Casts downward from the offset position to find ground within legsLength.
-        arr = Physics.SphereCastAll(transform.position + offset, legsRadius, -upVec.normalized, legsLength);
+        RaycastHit[] arr = Physics.SphereCastAll(transform.position + offset, legsRadius, -upVec.normalized, legsLength);
         Debug.DrawLine(transform.position + offset, transform.position + offset + (-upVec.normalized * legsLength), Color.blue);
         RaycastHit hit = default(RaycastHit);
         float range = legsLength + legsRadius;

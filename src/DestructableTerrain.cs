@@ -18,8 +18,7 @@ public class DestructableTerrain : UnityEngine.MonoBehaviour
         // Zero health counts as destroyed as well as negative health.
         if (!(((Effectable) this.GetComponent (typeof(Effectable))).health > 0)) {
             UnityEngine.Object.Destroy (this.gameObject);
-            DestroyedTerrain temp;
-            temp = (DestroyedTerrain) UnityEngine.Object.Instantiate (corpse, this.transform.position, UnityEngine.Quaternion.identity);
+            UnityEngine.Object.Instantiate (corpse, this.transform.position, UnityEngine.Quaternion.identity);
         }
     }
 

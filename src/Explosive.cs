@@ -36,8 +36,7 @@ public class Explosive : MonoBehaviour {
                 transform.position, explodeRadius);
 
         if (spawn != null) {
-            Transform exp = null;
-            exp = (Transform)Instantiate(spawn, transform.TransformPoint(spawnPos), Quaternion.identity);
+            Instantiate(spawn, transform.TransformPoint(spawnPos), Quaternion.identity);
 
         }
 			

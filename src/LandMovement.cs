@@ -35,8 +35,7 @@ public class LandMovement : MonoBehaviour
 	
 	public virtual void FixedUpdate()
 	{
-		RaycastHit[] hits = null;
-		hits = Physics.RaycastAll(transform.TransformPoint(legsStart), Physics.gravity.normalized, legsLength);
+		RaycastHit[] hits = Physics.RaycastAll(transform.TransformPoint(legsStart), Physics.gravity.normalized, legsLength);
 		float closest = legsLength;
 		isStanding = false;
 		int i;

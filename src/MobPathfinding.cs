@@ -57,7 +57,6 @@ public class MobPathfinding : UnityEngine.MonoBehaviour {
 	/// </summary>
 	public virtual UnityEngine.Vector3 GetWalkDirection(UnityEngine.Vector3 dir, float length) {
 		UnityEngine.RaycastHit hit;
-		hit = default(UnityEngine.RaycastHit);
 		if (UnityEngine.Physics.Raycast(this.transform.position, dir, out hit, length, mob.layerMask)) {
 			float dist = UnityEngine.Vector3.Distance(hit.point, this.transform.position);
 			// Removes the part of dir that goes into the surface, leaving its sliding direction.

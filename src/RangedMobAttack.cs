@@ -8,6 +8,6 @@ public class RangedMobAttack : MobAttack
     public override void Attack(Transform target)
 	{
 		// Spawns 3 units ahead so the missile clears the shooter, aimed at the target.
-		Transform missile = ((Transform) Instantiate(DroneMissile, transform.position + (transform.forward * 3), Quaternion.LookRotation((target.position - transform.position).normalized, Vector3.up)));
+		Instantiate(DroneMissile, transform.position + (transform.forward * 3), Quaternion.LookRotation((target.position - transform.position).normalized, Vector3.up));
 	}
 }

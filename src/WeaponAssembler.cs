@@ -61,30 +61,18 @@ public class WeaponAssembler : UnityEngine.MonoBehaviour {
 				joint.projectionMode = UnityEngine.JointProjectionMode.PositionAndRotation;
 				joint.projectionAngle = 0.05f;
 				joint.projectionDistance = 0.05f;
-				UnityEngine.JointDriveMode slerpMode = UnityEngine.JointDriveMode.Velocity;
-				// JointDrive is a struct, so each change is copied out, edited and written back.
+				// JointDrive is a struct, so each drive is copied out, edited and written back.
 				UnityEngine.JointDrive slerpDrive = joint.xDrive;
-				slerpDrive.mode = slerpMode;
+				slerpDrive.mode = UnityEngine.JointDriveMode.Velocity;
+				slerpDrive.maximumForce = UnityEngine.Mathf.Infinity;
 				joint.xDrive = slerpDrive;
-				float slerpMaxForce = UnityEngine.Mathf.Infinity;
-				slerpDrive = joint.xDrive;
-				slerpDrive.maximumForce = slerpMaxForce;
-				joint.xDrive = slerpDrive;
-				slerpMode = UnityEngine.JointDriveMode.Velocity;
 				slerpDrive = joint.yDrive;
-				slerpDrive.mode = slerpMode;
+				slerpDrive.mode = UnityEngine.JointDriveMode.Velocity;
+				slerpDrive.maximumForce = UnityEngine.Mathf.Infinity;
 				joint.yDrive = slerpDrive;
-				slerpMaxForce = UnityEngine.Mathf.Infinity;
-				slerpDrive = joint.yDrive;
-				slerpDrive.maximumForce = slerpMaxForce;
-				joint.yDrive = slerpDrive;
-				slerpMode = UnityEngine.JointDriveMode.Velocity;
 				slerpDrive = joint.zDrive;
-				slerpDrive.mode = slerpMode;
-				joint.zDrive = slerpDrive;
-				slerpMaxForce = UnityEngine.Mathf.Infinity;
-				slerpDrive = joint.zDrive;
-				slerpDrive.maximumForce = slerpMaxForce;
+				slerpDrive.mode = UnityEngine.JointDriveMode.Velocity;
+				slerpDrive.maximumForce = UnityEngine.Mathf.Infinity;
 				joint.zDrive = slerpDrive;
 			}
 		}
