@@ -15,7 +15,7 @@ public class Helper
 	{
 		Vector2 diff = (point - refPoint).normalized;
 		float currAngle = Mathf.Atan2(diff.x, diff.y);
-		float realAngle = (((currAngle * 57.29578f) + angle) - 90) * 0.017453292f;
+		float realAngle = (((currAngle * Mathf.Rad2Deg) + angle) - 90) * Mathf.Deg2Rad;
 		return refPoint + (AngleVector(realAngle) * Vector2.Distance(point, refPoint));
 	}
 	

@@ -5,7 +5,7 @@ namespace UnityEngine
 {
 	public static class Mathf
 	{
-		public const float Infinity = float.PositiveInfinity, Deg2Rad = MathF.PI / 180, Rad2Deg = 180 / MathF.PI;
+		public const float Infinity = float.PositiveInfinity, Deg2Rad = MathF.PI / 180, Rad2Deg = 1 / Deg2Rad;
 		public static float Abs (float f) => MathF.Abs(f);
 		public static float Sin (float f) => MathF.Sin(f);
 		public static float Cos (float f) => MathF.Cos(f);
