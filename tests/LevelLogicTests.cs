@@ -437,7 +437,7 @@ public class LevelLogicTests
 		GameObject exit = null;
 		Engine.Build(() =>
 		{
-			lamp = Add<Light>(Make<g>("Lamp").gameObject);
+			lamp = Add<Light>(Make<LightFlicker>("Lamp").gameObject);
 			crate = Make<RotationCorrection>("Crate");
 			upsideDown = Make<RotationCorrection>("Upside-down crate");
 			upsideDown.transform.rotation = Quaternion.Euler(180, 0, 0);

@@ -1,10 +1,10 @@
 using UnityEngine;
 
 [System.Serializable]
-public class g : MonoBehaviour
+public class LightFlicker : MonoBehaviour
 {
 
-    public g()
+    public LightFlicker()
 	{
 	}
 	
