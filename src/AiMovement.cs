@@ -26,7 +26,7 @@ public class AiMovement : MonoBehaviour {
     }
 
     public virtual void Grip(Vector3 offset) {
-        int frames = 0;
+        int hitCount = 0;
         // Casts downward from the offset position to find ground within legsLength.
         RaycastHit[] arr = Physics.SphereCastAll(transform.position + offset, legsRadius, -upVec.normalized, legsLength);
         Debug.DrawLine(transform.position + offset, transform.position + offset + (-upVec.normalized * legsLength), Color.blue);
@@ -44,12 +44,12 @@ public class AiMovement : MonoBehaviour {
                 if (h.transform.gameObject != gameObject) {
                     range = h.distance;
                     hit = h;
-                    ++frames;
+                    ++hitCount;
                 }
             }
         }
         Vector3 travelVector = default(Vector3);
-        if (frames > 0) {
+        if (hitCount > 0) {
             // Ground found within legsLength: the body is pinned at legsLength above the hit
             // point, and physics stops acting on it.
             if (hit.distance < legsLength) {

@@ -50,12 +50,12 @@ public class BoosterWeaponPart : WeaponPart {
 			for(var i = 0; i < hits.Length; i++) {
 				var hit = hits[i];
 
-				Effectable obtain = hit.collider.GetComponent(typeof(Effectable)) as Effectable;
+				Effectable target = hit.collider.GetComponent(typeof(Effectable)) as Effectable;
 				
-				if(obtain) {
+				if(target) {
 					WeaponEffect we = new WeaponEffect();
 					we.fire = 4.0f;
-					obtain.DoEffect(we);
+					target.DoEffect(we);
 				}
 			}
 		}

@@ -94,11 +94,11 @@ public class WeaponPart : MonoBehaviour {
 			moveNormal = (other.transform.position-transform.position).normalized;
 		}
 				
-		Vector3 myMass;
+		Vector3 otherCenter;
 		if(other.rigidbody != null) {		
-			myMass = other.rigidbody.centerOfMass;
+			otherCenter = other.rigidbody.centerOfMass;
 		} else {		
-			myMass = other.transform.position;
+			otherCenter = other.transform.position;
 		}
 		
 		// Pulled back 0.1 along the normal so the force lands just off the other surface.
@@ -110,7 +110,7 @@ public class WeaponPart : MonoBehaviour {
 		float velChange;
 		float ovelChange;
 		
-		float oldMass;
+		float mass;
 		float omass;
 		
 		float f1;
@@ -123,12 +123,12 @@ public class WeaponPart : MonoBehaviour {
 			velChange = Vector3.Project(rigidbody.velocity, barrierNormal).magnitude*( (Vector3.Dot(rigidbody.velocity, barrierNormal) >= 0) ? 1.0f : -1.0f);			
 			ovelChange = Vector3.Project(other.rigidbody.velocity, barrierNormal).magnitude*( (Vector3.Dot(other.rigidbody.velocity, barrierNormal) >= 0) ? 1.0f : -1.0f);
 
-			oldMass = rigidbody.mass;
+			mass = rigidbody.mass;
 			omass = other.rigidbody.mass;
 			
 			// lb is always null in this branch, so separationForce is never added here.
-			f1 = CalculateCollisionVelocity(coef,0, ovelChange-velChange, oldMass, omass) + ((lb) ? separationForce : 0);
-			f2 = CalculateCollisionVelocity(coef,0, velChange-ovelChange, omass, oldMass) - ((lb) ? separationForce : 0);
+			f1 = CalculateCollisionVelocity(coef,0, ovelChange-velChange, mass, omass) + ((lb) ? separationForce : 0);
+			f2 = CalculateCollisionVelocity(coef,0, velChange-ovelChange, omass, mass) - ((lb) ? separationForce : 0);
 		
 			// Outside the first touch, force is applied only while the bodies approach and the
 			// resulting velocities still press together.
@@ -156,7 +156,7 @@ public class WeaponPart : MonoBehaviour {
 			}
 		} else {
 			velChange = Vector3.Project(rigidbody.velocity, barrierNormal).magnitude*( (Vector3.Dot(rigidbody.velocity, barrierNormal) >= 0) ? 1.0f : -1.0f);			
-			oldMass = rigidbody.mass;
+			mass = rigidbody.mass;
 			
 			// Only motion into the barrier is reflected; 1 + coef of that speed is removed, so 10
 			// units in leaves 1.5 out.
