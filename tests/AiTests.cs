@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 14 (mobs), 15 (beacons), 16 (nav-mesh) and 21 (destructibles and explosives), in level 0.</summary>
+/// <summary>Mobs, beacons, the nav-mesh, destructibles and explosives, in level 0.</summary>
 public class AiTests
 {
 	static Transform player;

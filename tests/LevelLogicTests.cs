@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Level logic (jobs 17-20, 23, 24, 26): parts wired as a level's inspector would, stepped frame by frame.</summary>
+/// <summary>Level logic: parts wired as a level's inspector would, stepped frame by frame.</summary>
 public class LevelLogicTests
 {
 	static T Add<T>(GameObject go) where T : Component { return (T)go.AddComponent(typeof(T)); }

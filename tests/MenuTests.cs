@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 2, 3, 4 and 7 (menu, playing a level, pause, workshop), driven by clicks and keys from the boot scene.</summary>
+/// <summary>The menu, playing a level, pause and the workshop, driven by clicks and keys from the boot scene.</summary>
 public class MenuTests
 {
 	/// <summary>Clicks the middle of the active screen's button drawn with this style, then lets the slide finish.</summary>

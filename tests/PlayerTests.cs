@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 8-13 in the example level: the weapon, the player's control, abilities, hits, damage, the player's health.</summary>
+/// <summary>In the example level: the weapon, the player's control, abilities, hits, damage, the player's health.</summary>
 public class PlayerTests
 {
 	static CharacterWeapon Holder(GameController control) { return (CharacterWeapon)control.mainCharacter.GetComponent(typeof(CharacterWeapon)); }
