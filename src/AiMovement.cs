@@ -48,7 +48,7 @@ public class AiMovement : MonoBehaviour {
                 }
             }
         }
-        Vector3 travelVector = default(Vector3);
+        Vector3 travelVector;
         if (hitCount > 0) {
             // Ground found within legsLength: the body is pinned at legsLength above the hit
             // point, and physics stops acting on it.

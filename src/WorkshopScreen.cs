@@ -179,7 +179,7 @@ public class WorkshopScreen : MonoBehaviour
 					
 					GUI.BeginGroup(new Rect(0,drawIconY * this.partsPanelIconsHeight,this.partsPanelWidth,this.partsPanelIconsHeight));
 					
-					bool partIconTriggered=default(bool);
+					bool partIconTriggered;
 					
 					GUIStyle partIconStyleUsed=(parts[i].isGold ? this.partIconGoldStyle : this.partIconStyle);
 					
