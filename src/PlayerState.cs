@@ -65,7 +65,7 @@ public class WeaponPartConfig
 	/// MemberwiseClone, with its own copy of the connected array, so editing connections on one
 	/// leaves the other.
 	/// </summary>
-	internal WeaponPartConfig ShallowCopy()
+	internal WeaponPartConfig Copy()
 	{
 		WeaponPartConfig copy = (WeaponPartConfig) MemberwiseClone();
 		copy.connected = (int[]) connected.Clone();
@@ -148,7 +148,7 @@ public class PlayerState : MonoBehaviour
 			thisWeapon.parts = new List<WeaponPartConfig>();
 			for (int ii = 0; ii < save.weapons[i].parts.Count; ++ii)
 			{
-				thisWeapon.parts.Add(save.weapons[i].parts[ii].ShallowCopy());
+				thisWeapon.parts.Add(save.weapons[i].parts[ii].Copy());
 			}
 			weapons.Add(thisWeapon);
 		}
@@ -170,7 +170,7 @@ public class PlayerState : MonoBehaviour
 			thisWeapon.parts = new List<WeaponPartConfig>();
 			for (int ii = 0; ii < weapons[i].parts.Count; ++ii)
 			{
-				thisWeapon.parts.Add(weapons[i].parts[ii].ShallowCopy());
+				thisWeapon.parts.Add(weapons[i].parts[ii].Copy());
 			}
 			save.weapons.Add(thisWeapon);
 		}
