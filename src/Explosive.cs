@@ -42,11 +42,9 @@ public class Explosive : MonoBehaviour {
 			
 
         for (int i = 0; i < objs.Length; i ++) {
-            var cs = objs[i];
-
             // Only colliders carrying an Effectable are affected; each collider is handled
             // separately.
-            var e = (Effectable)cs.GetComponent(typeof(Effectable));
+            var e = (Effectable)objs[i].GetComponent(typeof(Effectable));
 
             if (e != null)
             {
